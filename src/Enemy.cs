@@ -46,12 +46,11 @@ namespace VALLETRA
             {
                 color = Color.White;
             }
-            // The interval is measured from CreationTime plus lastJump, and lastJump is an
-            // absolute game time. So after the first jump the gap keeps growing by the creation
-            // time.
+            // lastJump is counted from CreationTime, so the zombie jumps every JumpRate for as
+            // long as it lives.
             if (gameTime.TotalGameTime - lastJump - CreationTime > JumpRate)
             {
-                lastJump = gameTime.TotalGameTime;
+                lastJump = gameTime.TotalGameTime - CreationTime;
                 Jump = true;
             }
             if (Jump)
