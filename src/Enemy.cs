@@ -76,8 +76,8 @@ namespace VALLETRA
             Position.X += Velocity.X;
             Position.Y += Velocity.Y;
 
-            // HP must drop below zero, so an enemy with HP exactly 0 stays alive.
-            if (Position.X < -128 || HP < 0)
+            // An enemy whose HP has run down to zero is removed.
+            if (Position.X < -128 || HP <= 0)
             {
                 removeFromWorld = true;
             }

@@ -261,6 +261,11 @@ namespace VALLETRA
             for (int i = 0; i < platformList.Count; i++)
             {
                 platformList[i].Update(GameSpeed);
+                if (platformList[i].removeFromWorld)
+                {
+                    platformList.RemoveAt(i);
+                    i--;
+                }
             }
         }
 

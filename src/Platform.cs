@@ -11,6 +11,8 @@ namespace VALLETRA
         Texture2D Sprite;
         public Rectangle PlatformRectangle;
 
+        public bool removeFromWorld;
+
         public Platform(Texture2D sprite, Vector2 position)
         {
             Sprite = sprite;
@@ -27,6 +29,10 @@ namespace VALLETRA
             Position.X += Velocity.X;
             // Only X is rounded into the hit box; Y never changes after construction.
             PlatformRectangle.X = (int)Math.Round(Position.X);
+            if (Position.X < -Sprite.Width)
+            {
+                removeFromWorld = true;
+            }
         }
 
         public void Draw(SpriteBatch spriteBatch)

@@ -142,9 +142,11 @@ namespace VALLETRA
 
             bool aKeyPressedPrevious = previousKeyboardState.IsKeyDown(Keys.Space) || previousGamepadState.Buttons.A == ButtonState.Pressed;
             bool bKeyPressedPrevious = previousKeyboardState.IsKeyDown(Keys.X) || previousGamepadState.Buttons.B == ButtonState.Pressed;
+            bool upKeyPressedPrevious = previousKeyboardState.IsKeyDown(Keys.W) || previousKeyboardState.IsKeyDown(Keys.Up)
+                || previousGamepadState.ThumbSticks.Left.Y > 0.5;
 
             //JUMP
-            if ((atkKeyPressed && !aKeyPressedPrevious) || (upArrowKeyPressed && !previousKeyboardState.IsKeyDown(Keys.Up)))
+            if ((atkKeyPressed && !aKeyPressedPrevious) || (upArrowKeyPressed && !upKeyPressedPrevious))
             {
                 if (State != "JUMP" && State != "FALL")
                 {

@@ -92,7 +92,7 @@ namespace VALLETRA.Tests
                 Assert.Equal(new Vector2(1224, 500), zombie.Position);
                 game.Frames(1);
                 Assert.Equal(1224 - 5, zombie.Position.X);
-                // Three hits, taken before its first jump carries it over the bullets.
+                // Two hits, taken before its first jump carries it over the bullets.
                 zombie.HP = 2;
 
                 bool flashed = false;
@@ -102,7 +102,7 @@ namespace VALLETRA.Tests
                     flashed |= TestGame.Field<Color>(zombie, typeof(Enemy), "color") == Color.Red;
                 }
                 Assert.DoesNotContain(zombie, enemies);
-                Assert.True(zombie.HP < 0);
+                Assert.Equal(0, zombie.HP);
                 Assert.True(flashed);
                 Assert.Equal(6f, game.Get<float>("GameSpeed"));
                 Assert.Equal(2, game.Get<List<Coin>>("coinList").Count(c => c.Position.X == zombie.Position.X));
