@@ -485,7 +485,7 @@ namespace VALLETRA
                     // a value from -10 to 9. With a score of 0 none are made.
                     for (int j = 0; j < Score; j++)
                     {
-                        coinParticles.Add(new CoinParticles(coinTexture, new Vector2((player.Position.X), (player.Position.Y)), Utils.randy.Next(-10, 10)));
+                        coinParticles.Add(new CoinParticles(coinTexture, player.Position, Utils.randy.Next(-10, 10)));
                     }
                     this.Score = 0;
                 }

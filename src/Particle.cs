@@ -25,12 +25,8 @@ namespace VALLETRA
             Sprite = sprite;
             Position = originPosition;
             Size = size;
-            // Despite the names, the given velocities are used as passed, with nothing random
-            // added.
-            float randVelx = velx;
-            float randVely = vely;
             this.color = color;
-            Velocity = new Vector2(randVelx, randVely);
+            Velocity = new Vector2(velx, vely);
             ParticleRect = new Rectangle((int)Math.Round(Position.X), (int)Math.Round(Position.Y), Size, Size);
         }
 
