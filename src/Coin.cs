@@ -14,13 +14,13 @@ namespace VALLETRA
 
         public bool removeFromWorld;
 
-        public Coin(Texture2D sprite, Vector2 position, Color color, float randPosition) : base(sprite, position, color)
+        public Coin(Texture2D sprite, Vector2 position, Color color, float heightDivisor) : base(sprite, position, color)
         {
             Sprite = sprite;
             Position = position;
             // Divides Y by the value passed in, so that value must not be zero. For example, 400
             // divided by 2 places the coin at 200.
-            Position.Y /= randPosition;
+            Position.Y /= heightDivisor;
             Velocity = new Vector2(5, 2);
             Offset = 0;
             SourceRect = new Rectangle(Offset * FRAMEWIDTH, 0, FRAMEWIDTH, Sprite.Height);

@@ -289,19 +289,19 @@ namespace VALLETRA
 
                 if (coinList[i].removeFromWorld)
                 {
-                    int randomOffset = 2;
-                    // The eight bursts use integer arithmetic: randomOffset * -2 / 2 is -2 and 2 +
-                    // randomOffset / 2 is 3, so the second group all share the same vertical
+                    int particleSpeed = 2;
+                    // The eight bursts use integer arithmetic: particleSpeed * -2 / 2 is -2 and 2 +
+                    // particleSpeed / 2 is 3, so the second group all share the same vertical
                     // value.
-                    particleList.Add(new Particle(block, coinList[i].Position, randomOffset * -2, -1 * randomOffset, 20, new Color(253, 183, 6)));
-                    particleList.Add(new Particle(block, coinList[i].Position, randomOffset * 2, randomOffset, 20, new Color(253, 183, 6)));
-                    particleList.Add(new Particle(block, coinList[i].Position, randomOffset * -2, randomOffset, 20, new Color(253, 183, 6)));
-                    particleList.Add(new Particle(block, coinList[i].Position, randomOffset * 3, -1 * randomOffset, 20, new Color(253, 183, 6)));
+                    particleList.Add(new Particle(block, coinList[i].Position, particleSpeed * -2, -1 * particleSpeed, 20, new Color(253, 183, 6)));
+                    particleList.Add(new Particle(block, coinList[i].Position, particleSpeed * 2, particleSpeed, 20, new Color(253, 183, 6)));
+                    particleList.Add(new Particle(block, coinList[i].Position, particleSpeed * -2, particleSpeed, 20, new Color(253, 183, 6)));
+                    particleList.Add(new Particle(block, coinList[i].Position, particleSpeed * 3, -1 * particleSpeed, 20, new Color(253, 183, 6)));
 
-                    particleList.Add(new Particle(block, coinList[i].Position, randomOffset * -2 / 2, 2 + randomOffset / 2, 30, new Color(253, 183, 6)));
-                    particleList.Add(new Particle(block, coinList[i].Position, randomOffset * 2 / 2, 2 + randomOffset / 2, 30, new Color(253, 183, 6)));
-                    particleList.Add(new Particle(block, coinList[i].Position, randomOffset * -2 / 2, 2 + randomOffset / 2, 30, new Color(253, 183, 6)));
-                    particleList.Add(new Particle(block, coinList[i].Position, randomOffset * 3 / 2, 2 + randomOffset / 2, 30, new Color(253, 183, 6)));
+                    particleList.Add(new Particle(block, coinList[i].Position, particleSpeed * -2 / 2, 2 + particleSpeed / 2, 30, new Color(253, 183, 6)));
+                    particleList.Add(new Particle(block, coinList[i].Position, particleSpeed * 2 / 2, 2 + particleSpeed / 2, 30, new Color(253, 183, 6)));
+                    particleList.Add(new Particle(block, coinList[i].Position, particleSpeed * -2 / 2, 2 + particleSpeed / 2, 30, new Color(253, 183, 6)));
+                    particleList.Add(new Particle(block, coinList[i].Position, particleSpeed * 3 / 2, 2 + particleSpeed / 2, 30, new Color(253, 183, 6)));
 
 
                     // Removing at i and stepping i back keeps the next coin from being skipped
@@ -422,11 +422,11 @@ namespace VALLETRA
 
                 if (enemyList[i].removeFromWorld)
                 {
-                    int randomOffset = 2;
-                    particleList.Add(new Particle(block, enemyList[i].Position, randomOffset, -1 * randomOffset, 40, Color.Red));
-                    particleList.Add(new Particle(block, enemyList[i].Position, 2 * randomOffset, randomOffset, 40, Color.Red));
-                    particleList.Add(new Particle(block, enemyList[i].Position, randomOffset, randomOffset, 40, Color.Red));
-                    particleList.Add(new Particle(block, enemyList[i].Position, 3 * randomOffset, -1 * randomOffset, 40, Color.Red));
+                    int particleSpeed = 2;
+                    particleList.Add(new Particle(block, enemyList[i].Position, particleSpeed, -1 * particleSpeed, 40, Color.Red));
+                    particleList.Add(new Particle(block, enemyList[i].Position, 2 * particleSpeed, particleSpeed, 40, Color.Red));
+                    particleList.Add(new Particle(block, enemyList[i].Position, particleSpeed, particleSpeed, 40, Color.Red));
+                    particleList.Add(new Particle(block, enemyList[i].Position, 3 * particleSpeed, -1 * particleSpeed, 40, Color.Red));
 
                     // A defeated enemy drops two coins at its position, passing 1 and 2 as their
                     // last argument.
@@ -458,11 +458,11 @@ namespace VALLETRA
                         // removed, here.
                         enemyList[j].HP -= 1;
                         enemyList[j].HitTimer = 5;
-                        int randomOffset = 2;
-                        particleList.Add(new Particle(block, bulletList[i].Position, randomOffset, -1 * randomOffset, 10, Color.Red));
-                        particleList.Add(new Particle(block, bulletList[i].Position, 2 * randomOffset, randomOffset, 10, Color.Red));
-                        particleList.Add(new Particle(block, bulletList[i].Position, randomOffset, randomOffset, 10, Color.Red));
-                        particleList.Add(new Particle(block, bulletList[i].Position, 3 * randomOffset, -1 * randomOffset, 10, Color.Red));
+                        int particleSpeed = 2;
+                        particleList.Add(new Particle(block, bulletList[i].Position, particleSpeed, -1 * particleSpeed, 10, Color.Red));
+                        particleList.Add(new Particle(block, bulletList[i].Position, 2 * particleSpeed, particleSpeed, 10, Color.Red));
+                        particleList.Add(new Particle(block, bulletList[i].Position, particleSpeed, particleSpeed, 10, Color.Red));
+                        particleList.Add(new Particle(block, bulletList[i].Position, 3 * particleSpeed, -1 * particleSpeed, 10, Color.Red));
                     }
                 }
             }
