@@ -137,16 +137,16 @@ namespace VALLETRA
             bool downArrowKeyPressed = currentKeyboardState.IsKeyDown(Keys.S) || currentKeyboardState.IsKeyDown(Keys.Down)
                 || currentGamepadState.ThumbSticks.Left.Y < -0.5;
 
-            bool atkKeyPressed = currentKeyboardState.IsKeyDown(Keys.Space) || currentGamepadState.Buttons.A == ButtonState.Pressed;
+            bool jumpKeyPressed = currentKeyboardState.IsKeyDown(Keys.Space) || currentGamepadState.Buttons.A == ButtonState.Pressed;
             bool talkKeyPressed = currentKeyboardState.IsKeyDown(Keys.X) || currentGamepadState.Buttons.B == ButtonState.Pressed;
 
-            bool aKeyPressedPrevious = previousKeyboardState.IsKeyDown(Keys.Space) || previousGamepadState.Buttons.A == ButtonState.Pressed;
+            bool jumpKeyPressedPrevious = previousKeyboardState.IsKeyDown(Keys.Space) || previousGamepadState.Buttons.A == ButtonState.Pressed;
             bool bKeyPressedPrevious = previousKeyboardState.IsKeyDown(Keys.X) || previousGamepadState.Buttons.B == ButtonState.Pressed;
             bool upKeyPressedPrevious = previousKeyboardState.IsKeyDown(Keys.W) || previousKeyboardState.IsKeyDown(Keys.Up)
                 || previousGamepadState.ThumbSticks.Left.Y > 0.5;
 
             //JUMP
-            if ((atkKeyPressed && !aKeyPressedPrevious) || (upArrowKeyPressed && !upKeyPressedPrevious))
+            if ((jumpKeyPressed && !jumpKeyPressedPrevious) || (upArrowKeyPressed && !upKeyPressedPrevious))
             {
                 if (State != "JUMP" && State != "FALL")
                 {
